@@ -15,7 +15,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		const float mass = 1;
-		Vector3 v;
+		Vector3 v, pushed;
 		public RigidbodyConstraints constraints;
 
 		// A frozen position axis keeps 0 velocity.
@@ -30,8 +30,15 @@ namespace UnityEngine
 			}
 		}
 
-		// A force acts for one fixed step.
-		void Push(Vector3 f, ForceMode mode) { velocity += (mode == ForceMode.Force ? f / mass : f) * Engine.Step; }
+		// A force acts over the next fixed step.
+		void Push(Vector3 f, ForceMode mode) { pushed += (mode == ForceMode.Force ? f / mass : f) * Engine.Step; }
+
+		internal void Move()
+		{
+			velocity += pushed;
+			pushed = Vector3.zero;
+			transform.position += velocity * Engine.Step;
+		}
 
 		public void AddRelativeForce(float x, float y, float z, ForceMode mode) { Push(transform.rotation * new Vector3(x, y, z), mode); }
 

@@ -16,13 +16,17 @@ public class tk2dUIItem : MonoBehaviour
 {
 	public event Action OnClick;
 
-	// A click that the start makes. tk2d finds items through their colliders, so it reaches an item only while
-	// its object is active and its collider, where it has one, is enabled.
+	// A click that the start makes, taken in the next frame after Start and before Update, as tk2d's UI takes
+	// it. tk2d finds items through their colliders, so it reaches an item only while its object is active and
+	// its collider, where it has one, is enabled.
 	public void Click()
 	{
-		Collider c = GetComponent<Collider>();
-		if (gameObject.activeInHierarchy && (c == null || c.enabled) && OnClick != null)
-			OnClick();
+		Engine.clicks.Add(() =>
+		{
+			Collider c = GetComponent<Collider>();
+			if (this && gameObject.activeInHierarchy && (c == null || c.enabled) && OnClick != null)
+				OnClick();
+		});
 	}
 }
 
