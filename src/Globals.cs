@@ -11,13 +11,14 @@ public class Globals : MonoBehaviour {
 	// Использовать для перехода на конкретный уровень из меню
 	public static int lvToLoad = 1;
 	
-	public static int[] lvToOpen = new int[21];
+	public static int[] lvToOpen = new int[22];
 	
 	static bool instance = false;
 
 	void Awake()
 	{
-		// The threshold table is filled on every Awake, before the guard; index 0 is unused.
+		// The threshold table is filled on every Awake, before the guard; index 0 is unused, and index 21,
+		// after the last level, stays 0.
 		lvToOpen[1] = 0;
 		lvToOpen[2] = 2000;
 		lvToOpen[3] = 4000;
