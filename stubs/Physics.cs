@@ -151,12 +151,13 @@ namespace UnityEngine
 		{
 			List<Collider> cols = Live(-1).ToList();
 			var boxes = cols.Select(c => { c.Box(out Vector3 min, out Vector3 max); return (min, max); }).ToList();
+			List<Rigidbody> bodies = cols.Select(c => c.rigidbody).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					var (a, b) = (boxes[i], boxes[j]);
-					if (cols[i].rigidbody != cols[j].rigidbody && a.min.x < b.max.x && b.min.x < a.max.x
+					if (bodies[i] != bodies[j] && a.min.x < b.max.x && b.min.x < a.max.x
 						&& a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z)
 						now.Add((cols[i], cols[j]));
 				}
