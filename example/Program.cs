@@ -14,6 +14,7 @@ public static class Program
 	{
 		int option = Array.IndexOf(args, "--platform");
 		if (option >= 0) Engine.Platform = Enum.Parse<RuntimePlatform>(args[option + 1]);
+		Scenes.Amazon = args.Contains("--amazon");
 		Scenes.Register();
 		Engine.Load(args.Where((a, i) => !a.StartsWith("--") && (option < 0 || i != option + 1)).FirstOrDefault() ?? "Main");
 		Console.WriteLine(Help);

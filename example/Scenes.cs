@@ -8,6 +8,7 @@ using UnityEngine;
 public static class Scenes
 {
 	public const int CarLayer = 8, GroundLayer = 9;
+	public static bool Amazon;	// the Amazon build: its own interstitial unit and store link
 
 	public static void Register()
 	{
@@ -23,7 +24,7 @@ public static class Scenes
 	}
 
 	// Sets a serialized private field, as Unity's inspector does.
-	public static void Set(object target, string field, object value)
+	static void Set(object target, string field, object value)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
 			t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)?.SetValue(target, value);
@@ -70,7 +71,7 @@ public static class Scenes
 		background.AddComponent<Persistent>();
 		GameObject ads = Obj("Ads");
 		ads.AddComponent<AdmobAdListener>();
-		ads.AddComponent<Interstitial>();
+		Set(ads.AddComponent<Interstitial>(), "m_isAmazon", Amazon);
 		Obj("MainScreen").AddComponent<MainScreen>();
 		Button("Play", "toTheMap");
 		Button("Quit", "toEndGame");
@@ -80,7 +81,9 @@ public static class Scenes
 		box.AddComponent<GUICheckbox>().functionToCall = "soundToggleClicked";
 		GameObject more = Obj("MoreGames");
 		more.AddComponent<tk2dUIItem>().OnClick += () => more.SendMessage("MoreGamesButtonClicked");
-		Set(more.AddComponent<Advert>(), "m_texture", more.AddComponent<tk2dSpriteFromTexture>());
+		Advert advert = more.AddComponent<Advert>();
+		Set(advert, "m_texture", more.AddComponent<tk2dSpriteFromTexture>());
+		Set(advert, "m_isAmazon", Amazon);
 	}
 
 	static void SelectScene()

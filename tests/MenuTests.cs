@@ -100,12 +100,12 @@ public class MenuTests : Play
 	[InlineData(RuntimePlatform.Android, true, "amzn://apps/android?s=Example%20Games")]
 	[InlineData(RuntimePlatform.IPhonePlayer, false, "https://itunes.apple.com/us/artist/example-games/id000000000")]
 	[InlineData(RuntimePlatform.WP8Player, false, "http://www.windowsphone.com/en-GB/store/publishers?publisherId=Example%20Games")]
-	public void MoreGamesOpensThePlatformsStore(RuntimePlatform platform, bool amazon, string link)
+	public void MoreGamesOpensThePlatformsStoreAndAmazonUsesItsOwnAdUnit(RuntimePlatform platform, bool amazon, string link)
 	{
-		Start(platform: platform);
-		Scenes.Set(All<Advert>().Single(), "m_isAmazon", amazon);
+		Start(platform: platform, amazon: amazon);
 		Do("click MoreGames");
 		Assert.Contains("Open URL: " + link + "\n", output.ToString());
+		Assert.Equal(amazon, output.ToString().Contains("AdMob: ad unit ca-app-pub-0000000000000000/0000000000\nAdMob: interstitial loaded"));
 	}
 
 	[Fact]

@@ -13,12 +13,13 @@ public abstract class Play
 	protected StringWriter output = new StringWriter();
 
 	// A new run; its saved data is kept from the last run when asked, else starts from the given bests.
-	protected void Start(string scene = "Main", bool keepSave = false, string scores = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	protected void Start(string scene = "Main", bool keepSave = false, string scores = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer, bool amazon = false)
 	{
 		Engine.Reset();
 		Engine.DataPath = Path.Combine(AppContext.BaseDirectory, "saves");
 		if (!keepSave && Directory.Exists(Engine.DataPath)) Directory.Delete(Engine.DataPath, true);
 		Engine.Platform = platform;
+		Scenes.Amazon = amazon;
 		if (scores != null) PlayerPrefs.SetString("scores", scores);
 		Console.SetOut(output);
 		Scenes.Register();
