@@ -1,10 +1,10 @@
 // The start: it does the engine's part. It registers the scenes, loads "Main" (or the scene named on the
 // command line), and turns typed commands into the player's input, running the frames between them.
 using System;
-using Object = UnityEngine.Object;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
