@@ -32,7 +32,7 @@ public abstract class Play
 			Program.Execute(c);
 	}
 
-	// From the menu on a fresh save, or from level select with level 1 open: into level 1.
+	// Play from the menu: straight into level 1 on a fresh save, else to level select.
 	protected static void Level() { Do("click Play", "wait 0.1"); }
 
 	// Both crossings closed until a car waits on each road, then opened so that those cars crash.
@@ -62,7 +62,6 @@ public abstract class Play
 		Do("look");
 		return output.ToString();
 	}
-
 
 	protected static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
 	protected static string Text(string name) { return All<tk2dTextMesh>().First(t => t.name == name).text; }
