@@ -60,12 +60,10 @@ public static class Scenes
 
 	static void MainScene()
 	{
-		// The controller wakes before Globals: its Awake switches sound on, then Globals reads the saved setting,
-		// which the checkbox shows and applies.
+		Obj("Globals").AddComponent<Globals>();
 		SoundController sound = Obj("SoundController").AddComponent<SoundController>();
 		sound.music = Clips(60, "menu", "game", "endlevel");
 		sound.sound = Clips(1, "car_crash", "car_go1", "bip1", "bip2", "explosion2", "cash");
-		Obj("Globals").AddComponent<Globals>();
 		GameObject background = Obj("Background");
 		background.AddComponent<Camera>();
 		background.AddComponent<Persistent>();

@@ -41,11 +41,9 @@ public class BombManager : MonoBehaviour {
 				RaycastHit hit;
 				Ray ray = cam.ScreenPointToRay(Input.mousePosition);
 				
-				// The return value is not checked; a missed ray leaves hit.point at its default,
-				// and the bomb is placed there.
-				Physics.Raycast(ray, out hit, 50, layerMask.value);
-				
-				TapBomb(hit.point);
+				// A tap whose ray misses the ground drops no bomb.
+				if (Physics.Raycast(ray, out hit, 50, layerMask.value))
+					TapBomb(hit.point);
 				
 			}
 			

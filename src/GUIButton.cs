@@ -62,6 +62,7 @@ public class GUIButton : MonoBehaviour
 		private void UnpauseGame()
 		{
 			CarManager.instance.enabled = true;
+			if(CarManager.instance.curState == CarManager.State.Bomb)
 			BombManager.instance.enabled = true;
 			Time.timeScale = 1;
 		}

@@ -73,11 +73,13 @@ public class SoundController : MonoBehaviour{
 		curMusicName = string.Empty;
 		
 		// Both switches read the one Globals.snd flag, so sound and music are always turned on or
-		// off together at startup.
+		// off together at startup. A volume switches sound on, so it is set only when the saved setting is on.
 		SoundSwitch = Globals.snd;
 		MusicSwitch = Globals.snd;
-		MusicVolume (100);
-		SoundsVolume(100);
+		if (Globals.snd) {
+			MusicVolume (100);
+			SoundsVolume(100);
+		}
 	}
 
 	void FixedUpdate(){
@@ -127,6 +129,7 @@ public class SoundController : MonoBehaviour{
 			{
 				if(source.isPlaying)
 					source.Stop();
+				source.loop = isLooped;
 				source.Play();	
 				return true;
 			}
@@ -201,6 +204,8 @@ public class SoundController : MonoBehaviour{
 		if(!musicDict.ContainsKey(mName.ToLower()))
 			return;
 		
+		if(mustStopPrev)
+			musicDict[mName.ToLower()][0].loop = true;
 		musicDict[mName.ToLower()][0].Play();
 		
 	}
