@@ -16,7 +16,7 @@ public class AngryMeter : MonoBehaviour {
 		Vector3 tempScale = Vector3.one;
 		// Without a CarManager the meter stays at unit scale.
 		if(CarManager.instance!=null)			//In main don't have CarManager
-			tempScale = new Vector3(maxScale * ((float)CarManager.instance.angerMeter/(float)CarManager.instance.maxAnger) , 1f , 1f);
+			tempScale = new Vector3(maxScale * ((float)CarManager.instance.angerMeter/CarManager.instance.maxAnger) , 1f , 1f);
 
 		transform.localScale = tempScale;
 

@@ -54,12 +54,11 @@ public class UIManager : MonoBehaviour {
 	}
   public void ShowBombs()
   {
-		string src = "Tap to drop bombs!";
 		bombsCount.gameObject.SetActive (true);
     ScoresUp score = Instantiate(scoresUp, new Vector3(0,6,0), scoresUp.transform.rotation) as ScoresUp;
         score.speedUp = 1.5f;
         score.alphaUp = 0.5f;
-		score.textmesh.text = src;
+		score.textmesh.text = "Tap to drop bombs!";
 	score.textmesh.Commit();
   }
 }
