@@ -8,7 +8,7 @@ public class Car : MonoBehaviour {
 	
 	[HideInInspector]public Cross cross;
 	
-	Car car;
+	Car carAhead;
 	
 	[HideInInspector]public SpawnPoint spawn;
 	
@@ -85,7 +85,7 @@ public class Car : MonoBehaviour {
 					CancelInvoke("AngryPlus");
 				
 				cross = null;
-				car = null;
+				carAhead = null;
 				rigidbody.AddRelativeForce(0, 0, acceleration, ForceMode.Acceleration);
 				
 				if (direction) 
@@ -124,9 +124,9 @@ public class Car : MonoBehaviour {
 				
 				// Waiting behind another car continues while that car is not moving; the move back
 				// happens in OnTriggerExit.
-				if (car != null)
+				if (carAhead != null)
 				{
-					if (car.curState != State.Move)
+					if (carAhead.curState != State.Move)
 					{
 						curState = State.Stay;
 					}
@@ -235,7 +235,7 @@ public class Car : MonoBehaviour {
 				
 			curState = State.Stay;
 			
-			car = col.GetComponent<Car>();
+			carAhead = col.GetComponent<Car>();
 		}
 		
 		// Clearing spawn makes the score count only once per car.
@@ -250,7 +250,7 @@ public class Car : MonoBehaviour {
 		
 		if (curState != State.Stay) return;
 		
-		if ( col.tag == "Car" && !col.isTrigger && car != null && col.gameObject == car.gameObject)
+		if ( col.tag == "Car" && !col.isTrigger && carAhead != null && col.gameObject == carAhead.gameObject)
 		{
 			curState = State.Move;
 		}	

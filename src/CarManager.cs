@@ -104,18 +104,18 @@ public class CarManager : MonoBehaviour {
 		
 		int rand = Random.Range(0, carsPrefabs.Length);
 		
-		int rand2 = Random.Range(0, spawnPoints.Length);		
+		int spawnIndex = Random.Range(0, spawnPoints.Length);		
 		int loopNum = 0;		
 		
 		// Walks forward from a random spawn point, wrapping at the end; if every point is busy, no
 		// car is made this tick.
-		while( !spawnPoints[rand2].free )
+		while( !spawnPoints[spawnIndex].free )
 		{
 			
-			rand2++;
+			spawnIndex++;
 			
-			if (rand2 >= spawnPoints.Length) 
-				rand2 = 0;
+			if (spawnIndex >= spawnPoints.Length) 
+				spawnIndex = 0;
 			
 			
 			loopNum ++;
@@ -125,10 +125,10 @@ public class CarManager : MonoBehaviour {
 			
 		}
 		
-		Car car = Instantiate(carsPrefabs[rand], spawnPoints[rand2].transform.position, spawnPoints[rand2].transform.rotation) as Car;
+		Car car = Instantiate(carsPrefabs[rand], spawnPoints[spawnIndex].transform.position, spawnPoints[spawnIndex].transform.rotation) as Car;
 		
 		
-		car.spawn = spawnPoints[rand2];
+		car.spawn = spawnPoints[spawnIndex];
 		car.spawn.numOfCars ++;
 		
 		
@@ -170,19 +170,19 @@ public class CarManager : MonoBehaviour {
 	void StopAll ()
 	{
 		foreach( Cross c in crossPoints)
-			(c as Cross).gameObject.SetActive(false);
+			c.gameObject.SetActive(false);
 		
 		foreach( InfinitSpawnPoint i in infSpawnPoints)
-			(i as InfinitSpawnPoint).gameObject.SetActive(false);
+			i.gameObject.SetActive(false);
 		
 		foreach( SpawnPoint s in spawnPoints)
-			(s as SpawnPoint).gameObject.SetActive(false);
+			s.gameObject.SetActive(false);
 		
 		Car[] cars = FindObjectsOfType<Car>();
 		
 		foreach( Car c in cars)
-			if ( (c as Car).curState == Car.State.Stay )
-				(c as Car).curState = Car.State.Crash;
+			if ( c.curState == Car.State.Stay )
+				c.curState = Car.State.Crash;
 		
 		
 	}

@@ -19,7 +19,7 @@ public class ScoresUp : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		moveUP ();
-		checkIT ();
+		checkFaded ();
 	}
 	
 	void moveUP() {
@@ -31,7 +31,7 @@ public class ScoresUp : MonoBehaviour {
 		textmesh.Commit ();
 	}
 	
-	void checkIT() {
+	void checkFaded() {
 		if (textmesh.color.a < 0.1) {
 						Destroy (gameObject);
 				}
